@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
+public enum Estado_De_Jogo_BuildDinos { Loading_Menu, Loading_Start, Start, Loading_Playing, Playing, End }
+
 /// <summary>
 /// Drives one scene: menu, loading, play and victory states, the vertical slider of unplaced
 /// pieces, and every sound cue.

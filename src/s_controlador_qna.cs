@@ -10,6 +10,7 @@ using UnityEngine.SceneManagement;
 /// are only stored or compared.
 /// </summary>
 public enum Estado_de_Jogo_QnA{
+	Instructions,
 	Back,
 	Loading_Start,
 	Loading_Playing,
@@ -21,6 +22,8 @@ public enum Estado_de_Jogo_QnA{
 	Answered,
 	End
 }
+
+public enum Nivel_QnA { C, B, A, S }
 
 public class s_controlador_qna : MonoBehaviour {
 
