@@ -352,7 +352,7 @@ public class S_Controlador_BuildDinos : MonoBehaviour
         // Only the piece at current_selectable_piece may be dragged.
         slider_pieces[0].moveable = true;
 
-        inst_puzzle_prefab.BroadcastMessage("SetPosition", SendMessageOptions.DontRequireReceiver);
+        main_parent.BroadcastMessage("SetPosition", SendMessageOptions.DontRequireReceiver);
 
         // Shifts the board 0.3 world units to the right, after the pieces have taken their target
         // positions.
