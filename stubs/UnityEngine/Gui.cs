@@ -25,7 +25,7 @@ namespace UnityEngine
         public float alpha;
         public bool enabled;
         public override string ToString() =>
-            $"{kind} \"{text}\" {rect} a={Math.Clamp(alpha, 0, 1):0.##}{(enabled ? string.Empty : " disabled")}";
+            $"{kind} \"{text?.Replace("\n", "\\n")}\" {rect} a={Math.Clamp(alpha, 0, 1):0.##}{(enabled ? string.Empty : " disabled")}";
     }
 
     public static class GUI
