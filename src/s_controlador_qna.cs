@@ -484,6 +484,9 @@ public class s_controlador_qna : MonoBehaviour {
 				game_state 			= Estado_de_Jogo_QnA.End;
 				StartCoroutine(gui_manager.Animate_Victory());
 
+				if (userID != -1)
+					StartCoroutine(Save_Score_And_Highscores(quiz_dif[(int)nivel.dificuldade]));
+
 				switch (nivel.dificuldade) {
 
 				case Nivel_QnA.C:
@@ -539,6 +542,17 @@ public class s_controlador_qna : MonoBehaviour {
 		}
 		yield return 0;
 		
+	}
+
+	/// <summary>
+	/// Saves the round's score, then fetches the standing that the final scores list.
+	/// </summary>
+	private IEnumerator Save_Score_And_Highscores(string dificuldade) {
+
+		gui_manager.showLoading = true;
+		yield return StartCoroutine(Save_Score(quiz_name, dificuldade));
+		yield return StartCoroutine(Get_Highscores(quiz_name, 5));
+		gui_manager.showLoading = false;
 	}
 
 	private IEnumerator Save_Score(string quiz_name, string dificuldade) {

@@ -377,7 +377,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
     }
 
     /// <summary>
-    /// Called by LeanTween on completion with the level as a boxed object; it hands that level to
+    /// Called with the level as a boxed object once it is chosen; it hands that level to
     /// the manager and restores the menu buttons so the next menu visit starts unpressed.
     /// </summary>
     private void Load_Game_Level(object param)
@@ -386,6 +386,32 @@ public class s_controlador_qna_gui : MonoBehaviour {
 		StartCoroutine(manager.SwitchState(Estado_de_Jogo_QnA.Loading_Playing, param));
 
         Reset_Menu_Buttons();
+    }
+
+    /// <summary>
+    /// A level chosen while logged out first warns that its score will not be kept.
+    /// </summary>
+    private void Choose_Level(object param)
+    {
+        if (manager.userID == -1)
+        {
+            level_to_load = (Nivel_QnA)param;
+            showWarning = true;
+            Reset_Menu_Buttons();
+            return;
+        }
+        Load_Game_Level(param);
+    }
+
+    /// <summary>
+    /// Shows the loading pop-up while the high scores are fetched, then the scores.
+    /// </summary>
+    private IEnumerator Show_Highscores()
+    {
+        showLoading = true;
+        yield return StartCoroutine(manager.Get_Highscores(manager.quiz_name, 5));
+        showLoading = false;
+        showScores = true;
     }
 
     /// <summary>
@@ -493,7 +519,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
                 LeanTween.scale(menu_bt1_Rect, new Vector2(menu_bt1_Rect.width, menu_bt1_Rect.height) * 0.75f, 0.25f).setEase(LeanTweenType.easeInBack);
                 // Moving by 12.5% of the size on each side keeps the button centred while it
                 // shrinks to 75%, and the level loads only when this move finishes.
-                LeanTween.move(menu_bt1_Rect, new Vector2(menu_bt1_Rect.rect.x + menu_bt1_Rect.rect.width * 0.125f, menu_bt1_Rect.rect.y + menu_bt1_Rect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeInBack).setOnComplete(Load_Game_Level, Nivel_QnA.C);
+                LeanTween.move(menu_bt1_Rect, new Vector2(menu_bt1_Rect.rect.x + menu_bt1_Rect.rect.width * 0.125f, menu_bt1_Rect.rect.y + menu_bt1_Rect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeInBack).setOnComplete(Choose_Level, Nivel_QnA.C);
             }
 
             bt_menu_difficulty.normal.background = bt_menu_difficulty_B;
@@ -504,7 +530,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
                 bt_game_answer.normal.background = bt_answer_B;
                 buttonFlag = true;
                 LeanTween.scale(menu_bt2_Rect, new Vector2(menu_bt2_Rect.width, menu_bt2_Rect.height) * 0.75f, 0.25f).setEase(LeanTweenType.easeInBack);
-                LeanTween.move(menu_bt2_Rect, new Vector2(menu_bt2_Rect.rect.x + menu_bt2_Rect.rect.width * 0.125f, menu_bt2_Rect.rect.y + menu_bt2_Rect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeInBack).setOnComplete(Load_Game_Level, Nivel_QnA.B);
+                LeanTween.move(menu_bt2_Rect, new Vector2(menu_bt2_Rect.rect.x + menu_bt2_Rect.rect.width * 0.125f, menu_bt2_Rect.rect.y + menu_bt2_Rect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeInBack).setOnComplete(Choose_Level, Nivel_QnA.B);
             }
 
             bt_menu_difficulty.normal.background = bt_menu_difficulty_A;
@@ -515,7 +541,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
                 bt_game_answer.normal.background = bt_answer_A;
                 buttonFlag = true;
                 LeanTween.scale(menu_bt3_Rect, new Vector2(menu_bt3_Rect.width, menu_bt3_Rect.height) * 0.75f, 0.25f).setEase(LeanTweenType.easeInBack);
-                LeanTween.move(menu_bt3_Rect, new Vector2(menu_bt3_Rect.rect.x + menu_bt3_Rect.rect.width * 0.125f, menu_bt3_Rect.rect.y + menu_bt3_Rect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeInBack).setOnComplete(Load_Game_Level, Nivel_QnA.A);
+                LeanTween.move(menu_bt3_Rect, new Vector2(menu_bt3_Rect.rect.x + menu_bt3_Rect.rect.width * 0.125f, menu_bt3_Rect.rect.y + menu_bt3_Rect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeInBack).setOnComplete(Choose_Level, Nivel_QnA.A);
             }
 
             bt_menu_difficulty.normal.background = bt_menu_difficulty_S;
@@ -526,7 +552,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
                 bt_game_answer.normal.background = bt_answer_S;
                 buttonFlag = true;
                 LeanTween.scale(menu_bt4_Rect, new Vector2(menu_bt4_Rect.width, menu_bt4_Rect.height) * 0.75f, 0.25f).setEase(LeanTweenType.easeInBack);
-                LeanTween.move(menu_bt4_Rect, new Vector2(menu_bt4_Rect.rect.x + menu_bt4_Rect.rect.width * 0.125f, menu_bt4_Rect.rect.y + menu_bt4_Rect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeInBack).setOnComplete(Load_Game_Level, Nivel_QnA.S);
+                LeanTween.move(menu_bt4_Rect, new Vector2(menu_bt4_Rect.rect.x + menu_bt4_Rect.rect.width * 0.125f, menu_bt4_Rect.rect.y + menu_bt4_Rect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeInBack).setOnComplete(Choose_Level, Nivel_QnA.S);
             }
 
             if (GUI.Button(backRect.rect, string.Empty, bt_game_back))
@@ -537,6 +563,18 @@ public class s_controlador_qna_gui : MonoBehaviour {
 				// Marks the "InGame" key before leaving for the mini-game menu scene.
 				PlayerPrefs.SetInt("InGame",1);
                 LeanTween.move(backRect, new Vector2(backRect.rect.x + backRect.rect.width * 0.125f, backRect.rect.y + backRect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeInBack).setOnComplete(OnComplete_LoadLevel, "cena_menu_minijogos");
+            }
+
+            if (GUI.Button(buttonLoginRect.rect, string.Empty, bt_login))
+            {
+                manager.Play_Bt_Menu();
+                showLogin = true;
+            }
+
+            if (GUI.Button(buttonScoreRect.rect, string.Empty, bt_score))
+            {
+                manager.Play_Bt_Menu();
+                StartCoroutine(Show_Highscores());
             }
 
             // The value set here is overwritten just below, so the username has no lasting effect
@@ -554,6 +592,12 @@ public class s_controlador_qna_gui : MonoBehaviour {
             {
                 GUI.enabled = true;
             }
+
+            if (showLogin) ShowLogin();
+            if (showScores) ShowScore();
+            if (showWarning) ShowWarning();
+            if (showFinalScores) ShowFinalScores();
+            if (showLoading) ShowLoading();
         }
 
         //Game
@@ -730,6 +774,10 @@ public class s_controlador_qna_gui : MonoBehaviour {
             if (showFinalScores)
             {
                 ShowFinalScores();
+            }
+            if (showLoading)
+            {
+                ShowLoading();
             }
         }
     }

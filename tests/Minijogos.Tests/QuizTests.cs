@@ -16,10 +16,13 @@ public class QuizTests : GameTest
         Host.Wait(2.1f);
     }
 
-    static void Choose_Level(string level)
+    /// <summary>Logged out, a chosen level asks first; OK goes on to it.</summary>
+    static void Choose_Level(string level, float wait = 2.5f)
     {
         ClickOn("[bt_menu_difficulty_" + level + "_PT]");
-        Host.Wait(2.5f);
+        Host.Wait(0.3f);
+        ClickOn("[bt_menu_ok]");
+        Host.Wait(wait);
     }
 
     /// <summary>Answers the question on screen and goes on with the next button.</summary>
@@ -62,9 +65,8 @@ public class QuizTests : GameTest
     public void A_level_loads_then_asks_its_first_question_with_its_number_of_answers(string level, int answers, string name)
     {
         Open_Menu();
-        ClickOn("[bt_menu_difficulty_" + level + "_PT]");
-        Host.Wait(1f);
-        Assert.Equal(2, Count("audio: bt_menu"));
+        Choose_Level(level, 1f);
+        Assert.Equal(3, Count("audio: bt_menu"));
         Assert.NotNull(Shown("img_game_nivel_" + level + "_PT"));
         Host.Wait(1.5f);
         Assert.NotNull(Shown(Question.texto));
