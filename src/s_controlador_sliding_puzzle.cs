@@ -132,6 +132,8 @@ public class s_controlador_sliding_puzzle : MonoBehaviour
 
 		if (novo_estado == Estado_De_Jogo.End)
 		{
+			// Frees the next button, which ignores presses while the menu's press is pending.
+			gui_manager.Reset_Menu_Buttons();
 			game_state = Estado_De_Jogo.End;
 			gui_manager.StartCoroutine(gui_manager.Animate_Victory());
 		}
