@@ -27,14 +27,11 @@ public class S_Piece : MonoBehaviour
 
     public void BuildSprite()
     {
-        SpriteRenderer spr_renderer = GetComponent<SpriteRenderer>();
-        if (spr_renderer == null)
-            spr_renderer = gameObject.AddComponent<SpriteRenderer>();
+        SpriteRenderer spr_renderer = gameObject.AddComponent<SpriteRenderer>();
         spr_renderer.sprite = Sprite.Create(img_piece, new Rect(0f, 0, img_piece.width, img_piece.height), new Vector2(0.5f, 0.5f));
         transform.localScale = new Vector3(S_Controlador_BuildDinos.ratioScale, S_Controlador_BuildDinos.ratioScale, 1f);
 
-        if (GetComponent<BoxCollider2D>() == null)
-            gameObject.AddComponent<BoxCollider2D>();
+        gameObject.AddComponent<BoxCollider2D>();
     }
 
     /// <summary>

@@ -165,7 +165,6 @@ public class BuildDinosTests : GameTest
     [Fact]
     public void Layout_aid_builds_a_sprite_for_each_piece_and_the_backdrop_and_logs_where_one_is_dragged()
     {
-        PlayerPrefs.SetInt("languageChanged", 1);
         Host.Load(4);
         Host.Frame();
         var aids = Host.Sprites().Where(s => s.name.StartsWith("estrada_piece") || s.name == "img_background").ToList();
