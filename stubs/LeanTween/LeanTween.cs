@@ -31,7 +31,7 @@ public class LTDescr
     internal Action<Vector2> set;
     internal Vector2 from, to;
     internal float time, delay, elapsed;
-    internal bool started, paused, pingPong, finished;
+    internal bool started, paused, pingPong;
     internal LeanTweenType ease = LeanTweenType.linear;
     Action onComplete;
 
@@ -59,7 +59,6 @@ public class LTDescr
         }
         set(Lerp(Ease(Math.Min(t, 1))));
         if (t < 1) return true;
-        finished = true;
         onComplete?.Invoke();
         return false;
     }

@@ -32,15 +32,8 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.keepOnLoad = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-
-        public static Object Instantiate(Object original)
-        {
-            if (original is GameObject go) return go.Clone();
-            if (original is Component c) return c.gameObject.Clone().GetComponent(c.GetType());
-            var copy = (Object)original.MemberwiseClone();
-            return copy;
-        }
+        /// <summary>The scripts instantiate prefabs, which are game objects.</summary>
+        public static T Instantiate<T>(T original) where T : Object => (T)(Object)(original as GameObject).Clone();
 
         public static T FindObjectOfType<T>() where T : Object =>
             Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
@@ -53,8 +46,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -63,8 +54,6 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
-        public bool activeSelf => activeSelf_;
         public bool activeInHierarchy => activeSelf_ && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value) => activeSelf_ = value;
 
@@ -88,7 +77,6 @@ namespace UnityEngine
         public T GetComponent<T>() where T : class => components.OfType<T>().FirstOrDefault();
         public Component GetComponent(Type t) => components.FirstOrDefault(t.IsInstanceOfType);
         public T[] GetComponents<T>() where T : class => components.OfType<T>().ToArray();
-        public T GetComponentInChildren<T>() where T : class => GetComponentsInChildren<T>().FirstOrDefault();
         public T[] GetComponentsInChildren<T>() where T : class => Hierarchy().SelectMany(g => g.components).OfType<T>().ToArray();
 
         internal IEnumerable<GameObject> Hierarchy()
@@ -150,7 +138,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         internal virtual void OnAdded() { }
 
         internal virtual Component CloneFor(GameObject go)
@@ -161,11 +148,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
-        public T[] GetComponents<T>() where T : class => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>() where T : class => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() where T : class => gameObject.GetComponentsInChildren<T>();
-        public void BroadcastMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            gameObject.BroadcastMessage(methodName, options);
     }
 
     public class Transform : Component
@@ -212,8 +195,6 @@ namespace UnityEngine
         }
 
         public Transform root => parent_ is null ? this : parent_.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
         public Transform Find(string childName) => children.FirstOrDefault(c => c.gameObject.name == childName);
 
         internal override Component CloneFor(GameObject go) => throw new InvalidOperationException();
@@ -222,7 +203,6 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class Coroutine

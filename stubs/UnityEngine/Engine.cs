@@ -12,7 +12,7 @@ namespace UnityEngine
     public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, OSXPlayer, Android, IPhonePlayer }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum SystemLanguage { English, Portuguese, Spanish }
-    public enum KeyCode { None, Escape, Home, Menu }
+    public enum KeyCode { Escape, Home, Menu }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
@@ -93,7 +93,6 @@ namespace UnityEngine
         public Rect rect { get; private set; }
         /// <summary>In pixels from the rect's bottom-left, as in Unity.</summary>
         public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit => 100;
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
             new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), name = texture.name };
@@ -186,13 +185,10 @@ namespace UnityEngine
     /// <summary>In memory for one run of the program.</summary>
     public static class PlayerPrefs
     {
-        internal static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+        internal static readonly Dictionary<string, int> values = new Dictionary<string, int>();
+        public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out int v) ? v : defaultValue;
         public static void SetInt(string key, int value) => values[key] = value;
-        public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-        public static void SetString(string key, string value) => values[key] = value;
         public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteAll() => values.Clear();
         public static void Save() { }
     }
 
@@ -202,8 +198,6 @@ namespace UnityEngine
 
         public static Object Load(string path, Type type) =>
             assets.TryGetValue(path + "|" + type.Name, out Object o) ? o : null;
-
-        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
         /// <summary>Stand-in's own: the start registers an asset. A game object becomes a prefab, outside the scene.</summary>
         public static void Register(string path, Object asset)

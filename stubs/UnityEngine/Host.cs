@@ -36,14 +36,14 @@ namespace UnityEngine
             if (Echo) Console.WriteLine(line);
         }
 
-        internal static void Call(MonoBehaviour mb, string method, params object[] args)
+        /// <summary>Calls one of the engine's messages (Awake, Start, Update, OnGUI, ...) where the script has it.</summary>
+        internal static void Call(MonoBehaviour mb, string method)
         {
-            MethodInfo m = mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
-                null, args.Select(a => a.GetType()).ToArray(), null);
+            MethodInfo m = mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
             if (m == null) return;
             try
             {
-                object r = m.Invoke(mb, args);
+                object r = m.Invoke(mb, null);
                 if (r is System.Collections.IEnumerator e) mb.StartCoroutine(e);
             }
             catch (TargetInvocationException e) { Print("Exception: " + e.InnerException); }
