@@ -593,11 +593,26 @@ public class s_controlador_qna_gui : MonoBehaviour {
                 GUI.enabled = true;
             }
 
-            if (showLogin) ShowLogin();
-            if (showScores) ShowScore();
-            if (showWarning) ShowWarning();
-            if (showFinalScores) ShowFinalScores();
-            if (showLoading) ShowLoading();
+            if (showLogin)
+            {
+                ShowLogin();
+            }
+            if (showScores)
+            {
+                ShowScore();
+            }
+            if (showWarning)
+            {
+                ShowWarning();
+            }
+            if (showFinalScores)
+            {
+                ShowFinalScores();
+            }
+            if (showLoading)
+            {
+                ShowLoading();
+            }
         }
 
         //Game
