@@ -132,7 +132,7 @@ namespace UnityEngine
                 mb.started = true;
                 Call(mb, "Start");
             }
-            foreach (MonoBehaviour mb in Live()) if (!mb.destroyed) Call(mb, "Update");
+            foreach (MonoBehaviour mb in Live()) Call(mb, "Update");
             foreach (MonoBehaviour mb in Live())
             {
                 foreach (Coroutine co in mb.coroutines.ToList())
