@@ -177,7 +177,7 @@ public class S_Controlador_BuildDinos : MonoBehaviour
         new_spr_renderer.sprite = Sprite.Create(LoadTexture(puzzles_complete[level]), new Rect(0f, 0, 1024f, 1024f), new Vector2(0, 1));
         new_pos.transform.localScale = new Vector3(ratioScale, ratioScale, 1f);
 
-        new_pos.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(ratioScale * (11f + aspectCorrect.x) + 30f, Screen.height - ratioScale * (-62f + aspectCorrect.y), 1));
+        new_pos.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(ratioScale * 11f + aspectCorrect.x + 30f, Screen.height - (ratioScale * -62f + aspectCorrect.y), 1));
     }
 
     /// <summary>
@@ -337,8 +337,8 @@ public class S_Controlador_BuildDinos : MonoBehaviour
         for (int i = 0; i < slider_pieces.Count; i++)
         {
             slider_pieces[i].transform.position = Camera.main.ScreenToWorldPoint(new
-                                                                                    Vector3(ratioScale * (1250f + aspectCorrect.x) + -112.5f * ratioScale - 15,
-                                                                                        Screen.height - ratioScale * (400 + 250 * (i) + aspectCorrect.y) - 0.5f * ratioScale, 10f));
+                                                                                    Vector3(ratioScale * 1250f + aspectCorrect.x + -112.5f * ratioScale - 15,
+                                                                                        Screen.height - (ratioScale * (400 + 250 * (i)) + aspectCorrect.y) - 0.5f * ratioScale, 10f));
             slider_pieces[i].transform.parent = possible_pos_parent;
         }
 

@@ -271,13 +271,13 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour
 		game_bt_next = new LTRect (854f, 468f, 256, 256);
 
 		menu_bt1_Rect = new LTRect (69f, 397f, bt_puzzle1.normal.background.width, bt_puzzle1.normal.background.height);
-		menu_bt2_Rect = new LTRect (69f, 534f, bt_puzzle2.normal.background.width, bt_puzzle2.normal.background.height);
+		menu_bt2_Rect = new LTRect (69f, 504f, bt_puzzle2.normal.background.width, bt_puzzle2.normal.background.height);
 		menu_bt3_Rect = new LTRect (374f, 397f, bt_puzzle3.normal.background.width, bt_puzzle3.normal.background.height);
-		menu_bt4_Rect = new LTRect (374f, 534f, bt_puzzle4.normal.background.width, bt_puzzle4.normal.background.height);
+		menu_bt4_Rect = new LTRect (374f, 504f, bt_puzzle4.normal.background.width, bt_puzzle4.normal.background.height);
 		menu_bt5_Rect = new LTRect (683f, 397f, bt_puzzle5.normal.background.width, bt_puzzle5.normal.background.height);
-		menu_bt6_Rect = new LTRect (683f, 534f, bt_puzzle6.normal.background.width, bt_puzzle6.normal.background.height);
+		menu_bt6_Rect = new LTRect (683f, 504f, bt_puzzle6.normal.background.width, bt_puzzle6.normal.background.height);
 		menu_bt7_Rect = new LTRect (990f, 397f, bt_puzzle7.normal.background.width, bt_puzzle7.normal.background.height);
-		menu_bt8_Rect = new LTRect (990f, 534f, bt_puzzle8.normal.background.width, bt_puzzle8.normal.background.height);
+		menu_bt8_Rect = new LTRect (990f, 504f, bt_puzzle8.normal.background.width, bt_puzzle8.normal.background.height);
 	}
 
 	void OnApplicationQuit ()
@@ -594,10 +594,6 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour
 				LeanTween.scale (game_bt_next, new Vector2 (game_bt_next.width, game_bt_next.height) * 0.75f, 0.25f).setEase (LeanTweenType.easeOutElastic);
 				LeanTween.move (game_bt_next, new Vector2 (game_bt_next.rect.x + game_bt_next.rect.width * 0.125f, game_bt_next.rect.y + game_bt_next.rect.height * 0.125f), 0.25f).setEase (LeanTweenType.easeOutElastic);
 
-				if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer) {
-				OnComplete_SwitchState(new object[] { Estado_De_Jogo_BuildDinos.Start, null });
-			}
-
 				
 				int ad;
 				
@@ -628,7 +624,7 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour
 				if (Application.internetReachability.Equals(NetworkReachability.ReachableViaLocalAreaNetwork) && ad < 4)
 				{
 					adShowing = true;
-					waitForAd(3f);
+					StartCoroutine(waitForAd(3f));
 				}
 				else
 				{
@@ -637,14 +633,6 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour
 					buttonFlag = true;
 					OnComplete_SwitchState(new object[]{Estado_De_Jogo_BuildDinos.Start, null});
 				}
-					
-				
-				adShowing = false;
-				
-				manager.Play_Bt_Next();
-				buttonFlag = true;
-				OnComplete_SwitchState(new object[] { Estado_De_Jogo_BuildDinos.Start, null });
-				
 			}
 		}
 		
@@ -679,7 +667,9 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour
 	IEnumerator waitForAd(float time)
 	{
 		yield return new WaitForSeconds(time);
-		
+		// A resume during the wait has already returned to the menu and cleared the flag.
+		if (!adShowing)
+			yield break;
 		adShowing = false;
 		manager.Play_Bt_Next();
 		buttonFlag = true;
@@ -736,7 +726,7 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour
 		sli_gui.transform.localScale = new Vector3 (S_Controlador_BuildDinos.ratioScale, S_Controlador_BuildDinos.ratioScale, 1);
 		// The layout point goes through the same ratioScale and aspectCorrect as the OnGUI matrix,
 		// so the sprite lines up with the immediate-mode GUI.
-		sli_gui.transform.position = Camera.main.ScreenToWorldPoint (new Vector3 (S_Controlador_BuildDinos.ratioScale * (849f + S_Controlador_BuildDinos.aspectCorrect.x), Screen.height - S_Controlador_BuildDinos.ratioScale * (-90f + S_Controlador_BuildDinos.aspectCorrect.y), 1));
+		sli_gui.transform.position = Camera.main.ScreenToWorldPoint (new Vector3 (S_Controlador_BuildDinos.ratioScale * 849f + S_Controlador_BuildDinos.aspectCorrect.x, Screen.height - (S_Controlador_BuildDinos.ratioScale * -90f + S_Controlador_BuildDinos.aspectCorrect.y), 1));
 		sli_gui.transform.position = new Vector3 (sli_gui.transform.position.x + 0.1f, sli_gui.transform.position.y, S_Controlador_BuildDinos.GUI_LAYER1);
 		BoxCollider2D col = sli_gui.AddComponent<BoxCollider2D> ();
 		col.offset = new Vector2 (3.2f, col.offset.y);

@@ -82,8 +82,8 @@ public class S_Controlador_Menu_Minijogos : MonoBehaviour
 
 		logoRect = new LTRect( 275f, -100f , img_logo.width * 1.5f, img_logo.height * 1.5f);
 		buttonRect1 = new LTRect( 167f, 223f , bt_sliding.normal.background.width, bt_sliding.normal.background.height);
-		buttonRect2 = new LTRect( 516f, 252f , bt_quiz.normal.background.width, bt_sliding.normal.background.height);
-		buttonRect3 = new LTRect( 887f, 220f , bt_build.normal.background.width, bt_sliding.normal.background.height);
+		buttonRect2 = new LTRect( 516f, 252f , bt_quiz.normal.background.width, bt_quiz.normal.background.height);
+		buttonRect3 = new LTRect( 887f, 220f , bt_build.normal.background.width, bt_build.normal.background.height);
 
 		bird2 = new Rect (249, 190, img_bird2.width/2, img_bird2.height/2);
 		animals = new Rect (50, 478, img_animals.width/2, img_animals.height/2);

@@ -605,10 +605,6 @@ public class s_controlador_gui : MonoBehaviour
 			{
 				print ("2");
 				// Back-to-menu button.
-				if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer)
-					OnComplete_SwitchState(new object[]{Estado_De_Jogo.Difficulty, null});
-				
-				
 				LeanTween.scale(backRect, new Vector2(backRect.width, backRect.height) * 0.75f, 0.25f).setEase(LeanTweenType.easeOutElastic);
 				LeanTween.move(backRect, new Vector2(backRect.rect.x + backRect.rect.width * 0.125f, backRect.rect.y + backRect.rect.height * 0.125f),
 				               0.25f).setEase(LeanTweenType.easeOutElastic);
@@ -627,8 +623,6 @@ public class s_controlador_gui : MonoBehaviour
 				adPlays++;
 				PlayerPrefs.SetInt("ad",adPlays);
 				
-				manager.Play_Bt_Back();
-				OnComplete_SwitchState(new object[]{Estado_De_Jogo.Difficulty, null});
 				// The ad wait is only taken on a local-area network connection. Otherwise, the
 				// state goes straight back to Difficulty.
 				if (Application.internetReachability.Equals(NetworkReachability.ReachableViaLocalAreaNetwork) && adPlays < 4)
@@ -693,6 +687,9 @@ public class s_controlador_gui : MonoBehaviour
 	IEnumerator waitForAd(float time) 
 	{
 		yield return new WaitForSeconds(time);
+		// A resume during the wait has already returned to Difficulty and cleared the flag.
+		if (!adShowing)
+			yield break;
 		adShowing = false;
 		manager.Play_Bt_Back();
 		OnComplete_SwitchState(new object[]{Estado_De_Jogo.Difficulty, null});

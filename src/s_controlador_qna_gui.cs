@@ -65,6 +65,8 @@ public class s_controlador_qna_gui : MonoBehaviour {
 	public GUIStyle lb_game_question;
 	public GUIStyle lb_dino_font;
 	public GUIStyle bt_game_answer;
+	// The answer button's own pressed look, put back on levels C and B after A or S replaced it.
+	GUIStyleState bt_game_answer_active;
 	public GUIStyle bt_game_next_correct;
 	public GUIStyle bt_game_next_wrong;
 	public GUIStyle bt_game_back;
@@ -233,6 +235,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
     void Start()
     {
         
+		bt_game_answer_active = bt_game_answer.active;
 		//Setting starting rects
 		backRect = new LTRect (18, 652, 128, 128);
 		answer_Rect = new LTRect (125, 139, img_game_popup_background.width, img_game_popup_background.height);
@@ -716,12 +719,6 @@ public class s_controlador_qna_gui : MonoBehaviour {
                 LeanTween.scale(game_bt_next, new Vector2(game_bt_next.width, game_bt_next.height) * 0.75f, 0.25f).setEase(LeanTweenType.easeInBack);
                 LeanTween.move(game_bt_next, new Vector2(game_bt_next.rect.x + game_bt_next.rect.width * 0.125f, game_bt_next.rect.y + game_bt_next.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeInBack);
 
-                if (!(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android))
-                {
-                    OnComplete_SwitchState(new object[] { Estado_de_Jogo_QnA.Difficulty, null });
-                }
-
-
                 int adControl;
 
                 // Ad pacing: a missing "ad" key starts the count at 0. A stored value of 4 or more
@@ -764,24 +761,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
                 else
                 {
                     adShowing = true;
-                    // waitForAd is an iterator, and calling it without StartCoroutine does not run
-                    // its body.
-                    waitForAd(3f);
-                }
-
-
-                // These lines run after both branches above, so the finish sound and the state
-                // change happen again even when a branch already did them.
-                manager.Play_Bt_Next();
-                buttonFlag = true;
-
-                if (manager.userID != -1)
-                {
-                    showFinalScores = true;
-                }
-                else
-                {
-                    OnComplete_SwitchState(new object[] { Estado_de_Jogo_QnA.Difficulty, null });
+                    StartCoroutine(waitForAd(3f));
                 }
             }
 
@@ -846,7 +826,9 @@ public class s_controlador_qna_gui : MonoBehaviour {
     IEnumerator waitForAd(float time)
     {
         yield return new WaitForSeconds(time);
-        
+        // A resume during the wait has already finished the flow and cleared the flag.
+        if (!adShowing)
+            yield break;
         adShowing = false;
         manager.Play_Bt_Next();
         buttonFlag = true;
@@ -1072,6 +1054,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
                     dificuldade_string = "Basic";
                 img_game_nivel_aux = img_game_nivel_C;
                 lb_game_num_pergunta.normal.background = img_game_num_pergunta_C;
+                bt_game_answer.active = bt_game_answer_active;
                 break;
             case Nivel_QnA.B:
                 img_logo_game_aux = img_logo_game_B;
@@ -1087,6 +1070,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
                     dificuldade_string = "Elementary";
                 img_game_nivel_aux = img_game_nivel_B;
                 lb_game_num_pergunta.normal.background = img_game_num_pergunta_B;
+                bt_game_answer.active = bt_game_answer_active;
                 break;
             case Nivel_QnA.A:
                 img_logo_game_aux = img_logo_game_A;

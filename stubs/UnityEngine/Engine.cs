@@ -21,8 +21,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width => 1280;
-        public static int height => 800;
+        /// <summary>1280x800; a test's own call may set another.</summary>
+        public static int width = 1280, height = 800;
         public static int sleepTimeout;
     }
 
@@ -218,7 +218,8 @@ namespace UnityEngine
     public static class Application
     {
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
+        /// <summary>NotReachable; a test's own call may set another.</summary>
+        public static NetworkReachability internetReachability { get; set; }
         public static SystemLanguage systemLanguage => SystemLanguage.Portuguese;
 
         /// <summary>At the end of the frame.</summary>

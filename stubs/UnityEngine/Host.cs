@@ -66,6 +66,8 @@ namespace UnityEngine
             Time.frames = 0; pendingLoad = -1; quitRequested = Ended = false; SceneIndex = -1;
             Input.held.Clear(); Input.down.Clear(); Input.button = Input.buttonDown = Input.buttonUp = false;
             Input.typed = string.Empty; GUI.focusedField = -1;
+            Application.internetReachability = NetworkReachability.NotReachable;
+            Screen.width = 1280; Screen.height = 800;
             Random.rng = new System.Random(1);
         }
 
@@ -161,6 +163,13 @@ namespace UnityEngine
             else if (pendingLoad >= 0) Load(pendingLoad);
             Input.buttonDown = Input.buttonUp = false;
             Input.down.Clear();
+        }
+
+        /// <summary>The app paused (true) or resumed (false): OnApplicationPause where a script has it.</summary>
+        public static void Pause(bool paused)
+        {
+            foreach (MonoBehaviour mb in Live())
+                mb.GetType().GetMethod("OnApplicationPause", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(bool) }, null)?.Invoke(mb, new object[] { paused });
         }
 
         public static void Wait(float seconds)

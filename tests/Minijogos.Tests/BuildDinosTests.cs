@@ -133,9 +133,26 @@ public class BuildDinosTests : GameTest
 
         ClickOn("[bt_next]");
         Host.Wait(1f);
+        Assert.Equal(1, Count("audio: bt_next"));
         Assert.NotNull(Shown("Estrada Desordenada"));
+        Assert.Equal(504, RectOf("Alfândega").y);
         Assert.Empty(Pieces());
         Assert.DoesNotContain(Host.Sprites(), s => s.name == "Completed");
+    }
+
+    [Fact]
+    public void On_a_wider_screen_the_slider_and_its_pieces_line_up_with_the_GUI()
+    {
+        Screen.width = 1920;
+        Screen.height = 1080;
+        Open_Board();
+        // The GUI draws layout point p at aspectCorrect + 1.35 p: the back button's corner is (78, 672).
+        Rect back = RectOf("[bt_back]");
+        Rect band = Host.Sprites().Single(s => s.name == "Slider_GUI").rect;
+        Assert.Equal(back.x + 1.35f * (849 - 78) + 10, band.x, 0.5);
+        Assert.Equal(back.y + 1.35f * (-90 - 672), band.y, 0.5);
+        Rect piece = Pieces()[0].rect;
+        Assert.Equal(back.x + 1.35f * (1250 - 78 - 112.5f) - 15, piece.x + piece.width / 2, 0.5);
     }
 
     [Fact]

@@ -118,7 +118,8 @@ public class OnlineTests : GameTest, IDisposable
         Host.Wait(0.3f);
         Assert.Contains("Ana;100", Manager.highscores);
         ClickOn("[bt_game_next_correct]");
-        Host.Frame();
+        Host.Wait(0.3f);
+        Assert.Equal(Estado_de_Jogo_QnA.End, Manager.game_state);
         Assert.NotNull(Shown("Ana"));
         Assert.NotNull(Shown("100"));
         ClickOn("[bt_menu_ok]");

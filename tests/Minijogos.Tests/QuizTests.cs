@@ -109,9 +109,11 @@ public class QuizTests : GameTest
         Assert.Equal(10, PlayerPrefs.GetInt("Quiz_total_certas_C"));
         Assert.Equal(10, PlayerPrefs.GetInt("MiniJogos_PontosTotal"));
 
+        int nexts = Count("audio: bt_next");
         ClickOn("[bt_game_next_correct]");
         Host.Wait(0.5f);
         Assert.NotNull(Shown("[bt_menu_difficulty_C_PT]"));
+        Assert.Equal(nexts + 1, Count("audio: bt_next"));
 
         Play_Round("C", 4);
         Assert.NotNull(Shown("4/10"));

@@ -158,6 +158,30 @@ public class SlidingPuzzleTests : GameTest
         ClickOn("[bt_back_game]");
         Host.Wait(0.5f);
         Assert.NotNull(Shown("Fácil"));
+        Assert.Equal(1, Count("audio: bt_back"));
+    }
+
+    [Fact]
+    public void On_a_local_network_back_from_the_picture_waits_for_the_ad_and_a_resume_returns_once()
+    {
+        Open_Menu();
+        Choose("[bt_menu4]");
+        Solve();
+        ClickOn("[bt_next]");
+        Host.Wait(1.5f);
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        ClickOn("[bt_back_game]");
+        Host.Wait(0.5f);
+        Assert.Equal(Estado_De_Jogo.End2, Manager.game_state);
+        Assert.Equal(0, Count("audio: bt_back"));
+
+        Host.Pause(true);
+        Host.Pause(false);
+        Host.Wait(0.5f);
+        Choose("[bt_menu1]");
+        Host.Wait(1f);
+        Assert.Equal(Estado_De_Jogo.Playing, Manager.game_state);
+        Assert.Equal(1, Count("audio: bt_back"));
     }
 
     [Fact]
