@@ -37,13 +37,13 @@ namespace UnityEngine
         }
 
         /// <summary>Calls one of the engine's messages (Awake, Start, Update, OnGUI, ...) where the script has it.</summary>
-        internal static void Call(MonoBehaviour mb, string method)
+        internal static void Call(MonoBehaviour mb, string method, params object[] args)
         {
-            MethodInfo m = mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+            MethodInfo m = mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args.Select(a => a.GetType()).ToArray(), null);
             if (m == null) return;
             try
             {
-                object r = m.Invoke(mb, null);
+                object r = m.Invoke(mb, args);
                 if (r is System.Collections.IEnumerator e) mb.StartCoroutine(e);
             }
             catch (TargetInvocationException e) { Print("Exception: " + e.InnerException); }
@@ -168,8 +168,7 @@ namespace UnityEngine
         /// <summary>The app paused (true) or resumed (false): OnApplicationPause where a script has it.</summary>
         public static void Pause(bool paused)
         {
-            foreach (MonoBehaviour mb in Live())
-                mb.GetType().GetMethod("OnApplicationPause", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(bool) }, null)?.Invoke(mb, new object[] { paused });
+            foreach (MonoBehaviour mb in Live()) Call(mb, "OnApplicationPause", paused);
         }
 
         public static void Wait(float seconds)
