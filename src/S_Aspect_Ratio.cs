@@ -8,7 +8,7 @@ public static class S_Aspect_Ratio
 	public static Matrix4x4 Calcula_Matriz()
 	{
 		float originAspectRat = 1.6f;
-		float aspectRat = (float)Screen.width / (float)Screen.height;
+		float aspectRat = (float)Screen.width / Screen.height;
 		Vector3 aspectCorrect;
 		float ratioScale;
 

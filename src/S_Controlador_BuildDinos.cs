@@ -56,7 +56,7 @@ public class S_Controlador_BuildDinos : MonoBehaviour
     public static Vector3 aspectCorrect;
     public S_Controlador_Audio audio_manager;
 
-    public float aspectRat = ((float)Screen.width) / ((float)Screen.height);
+    public float aspectRat = (float)Screen.width / Screen.height;
     public float originAspectRat = 1.6f;
     private int level = -1;
     GameObject main_parent_inst;
@@ -97,7 +97,7 @@ public class S_Controlador_BuildDinos : MonoBehaviour
 
         //AspectCorrection
 
-        aspectRat = ((float)Screen.width) / ((float)Screen.height);
+        aspectRat = (float)Screen.width / Screen.height;
         
 
         float aspectCorrection = 0;

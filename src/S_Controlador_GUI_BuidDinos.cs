@@ -294,7 +294,7 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour
 		GUI.matrix = Matrix4x4.TRS (S_Controlador_BuildDinos.aspectCorrect, Quaternion.identity, new Vector3 (S_Controlador_BuildDinos.ratioScale, S_Controlador_BuildDinos.ratioScale, 1));
 
 
-		if ((int)manager.game_state == (int)Estado_De_Jogo_BuildDinos.Loading_Menu) {
+		if (manager.game_state == Estado_De_Jogo_BuildDinos.Loading_Menu) {
 			GUI.DrawTexture (loading_menu_icon_Rect.rect, splash_icon);
 			GUI.DrawTexture (new Rect (-75f, 257f, splash_back2.width, splash_back2.height), splash_back2);
 			GUI.DrawTexture (new Rect (400f, 404f, splash_back1.width, splash_back1.height), splash_back1);
@@ -686,14 +686,13 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour
 	}
 
 	/// <summary>
-	/// param must be an object[] holding { state, argument }. arr[0] is unboxed as int before the
-	/// cast to the state type.
+	/// param must be an object[] holding { state, argument }.
 	/// </summary>
 	void OnComplete_SwitchState (object param)
 	{
 		Reset_Menu_Buttons ();
 		object[] arr = (object[])param;
-		manager.Switch_State ((Estado_De_Jogo_BuildDinos)((int)arr [0]), arr [1]);
+		manager.Switch_State ((Estado_De_Jogo_BuildDinos)arr [0], arr [1]);
 
 		
 	}

@@ -147,11 +147,11 @@ public class S_Controlador_Menu_Minijogos : MonoBehaviour
 		if(S_Controlador_Audio.current_music == null)
 			audio_manager.Play_Main_Menu_Music();
 			
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		GUI.color = Color.clear;
 		
-		aspectRat = (float)Screen.width / (float)Screen.height;
+		aspectRat = (float)Screen.width / Screen.height;
 
 		RATIOX = Screen.width / 1280f;
 		RATIOY = Screen.height / 800f;
@@ -359,7 +359,7 @@ public class S_Controlador_Menu_Minijogos : MonoBehaviour
 				hideExitPopup();
 			}
 			
-			text.fontSize = (int)45;
+			text.fontSize = 45;
 			GUI.Label(new Rect(165, 285, 1000 , 100), "Deseja sair do Jogo?", text);
 		}
 	}

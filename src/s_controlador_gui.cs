@@ -271,7 +271,7 @@ public class s_controlador_gui : MonoBehaviour
 	void Build_Background()
 	{
 		background_Parent = new GameObject("Back_Parent");
-		GameObject back_tile = (GameObject)GameObject.Instantiate(back_tile_prefab);
+		GameObject back_tile = Instantiate(back_tile_prefab);
 		
 		// Scales the tile by the shared ratioScale plus 15% extra, so it covers the screen beyond
 		// its edges.
@@ -312,9 +312,9 @@ public class s_controlador_gui : MonoBehaviour
 	{
 		Reset_Menu_Buttons();
 		// Expects an object[] where [0] is the target state and [1] is the payload passed through
-		// to SwitchState. The state is unboxed through int.
+		// to SwitchState.
 		object[] temp = (object[])param;
-		StartCoroutine(manager.SwitchState((Estado_De_Jogo)(int)temp[0], temp[1]));
+		StartCoroutine(manager.SwitchState((Estado_De_Jogo)temp[0], temp[1]));
 	}
 
 	private void OnComplete_LoadLevel(object param)
@@ -365,7 +365,7 @@ public class s_controlador_gui : MonoBehaviour
 	{
 		// All GUI coordinates below are in a fixed design space. This matrix offsets and scales
 		// them to the real screen.
-		GUI.matrix = Matrix4x4.TRS(s_controlador_sliding_puzzle.aspectCorrect, Quaternion.identity, new Vector3(s_controlador_sliding_puzzle.ratioScale, s_controlador_sliding_puzzle.ratioScale * 1f , 1f));
+		GUI.matrix = Matrix4x4.TRS(s_controlador_sliding_puzzle.aspectCorrect, Quaternion.identity, new Vector3(s_controlador_sliding_puzzle.ratioScale, s_controlador_sliding_puzzle.ratioScale , 1f));
 
 		if (manager.game_state == Estado_De_Jogo.Intro) 
 		{

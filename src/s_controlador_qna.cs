@@ -56,7 +56,7 @@ public class s_controlador_qna : MonoBehaviour {
 	//variaveis de Resolucao e ratio
 	[HideInInspector]
 	static public Vector3 aspectCorrect;
-	public float aspectRat = (float)Screen.width/(float)Screen.height;
+	public float aspectRat = (float)Screen.width/Screen.height;
 	public float originAspectRat = 1.6f;
 	
 	//controlo de pontos e highscores
@@ -334,7 +334,7 @@ public class s_controlador_qna : MonoBehaviour {
 		RATIOX = Screen.width / 1280f;
 		RATIOY = Screen.height / 800f;
 		
-		aspectRat = (float)Screen.width/(float)Screen.height;
+		aspectRat = (float)Screen.width/Screen.height;
 		
 		float space = 0f;
 		

@@ -308,7 +308,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
     private void Build_Background()
     {
         background_Parent = new GameObject("Back_Parent");
-		GameObject instance_back = Instantiate(back_tile_prefab) as GameObject;
+		GameObject instance_back = Instantiate(back_tile_prefab);
 		// The tile is scaled by the screen ratio plus 15% extra, so it still covers the view when
 		// the aspect changes.
 		instance_back.transform.localScale = new Vector3(s_controlador_qna.ratioScale * instance_back.transform.localScale.x * 1.15f, s_controlador_qna.ratioScale * instance_back.transform.localScale.y * 1.15f, 1f);
@@ -973,16 +973,15 @@ public class s_controlador_qna_gui : MonoBehaviour {
     }
 
     /// <summary>
-    /// param must be an object[] of {state, extra}; the state is unboxed through int, so it must be
-    /// stored as an enum or int value.
+    /// param must be an object[] of {state, extra}.
     /// </summary>
     void OnComplete_SwitchState(object param)
     {
-        object[] array = ((object[])param);
+        object[] array = (object[])param;
         Reset_Menu_Buttons();
 
 
-        StartCoroutine(manager.SwitchState((Estado_de_Jogo_QnA)(int)array[0], array[1]));
+        StartCoroutine(manager.SwitchState((Estado_de_Jogo_QnA)array[0], array[1]));
     }
 
     void OnComplete_LoadLevel(object param)

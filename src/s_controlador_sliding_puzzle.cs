@@ -19,7 +19,7 @@ public class s_controlador_sliding_puzzle : MonoBehaviour
 	[HideInInspector]
 	public static Vector3 aspectCorrect;
 
-	public float aspectRat = (float)Screen.width / (float)Screen.height;
+	public float aspectRat = (float)Screen.width / Screen.height;
 	public float originAspectRat = 1.6f;
 
 	public Estado_De_Jogo game_state;
@@ -55,7 +55,7 @@ public class s_controlador_sliding_puzzle : MonoBehaviour
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		RATIOX = Screen.width / 1280f;
 		RATIOY = Screen.height / 800f;
-		aspectRat = (float)Screen.width / (float)Screen.height;
+		aspectRat = (float)Screen.width / Screen.height;
 
 		if (aspectRat >= originAspectRat)
 		{
