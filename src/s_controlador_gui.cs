@@ -238,15 +238,15 @@ public class s_controlador_gui : MonoBehaviour
 		menu_hard_bt2_Rect.alpha		= 0f;
 		menu_hard_bt3_Rect.alpha = 0f;
 		
-		LTDescr LT1 = LeanTween.alpha(menu_easy_bt1_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
-		LTDescr LT2 = LeanTween.alpha(menu_easy_bt2_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
-		LTDescr LT4 = LeanTween.alpha(menu_easy_bt3_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
-		LTDescr LT5 = LeanTween.alpha(menu_normal_bt1_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
-		LTDescr LT6 = LeanTween.alpha(menu_normal_bt2_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
-		LTDescr LT8 = LeanTween.alpha(menu_normal_bt3_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
-		LTDescr LT9 = LeanTween.alpha(menu_hard_bt1_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
-		LTDescr LT10 = LeanTween.alpha(menu_hard_bt2_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
-		LTDescr LT12 = LeanTween.alpha(menu_hard_bt3_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha(menu_easy_bt1_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha(menu_easy_bt2_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha(menu_easy_bt3_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha(menu_normal_bt1_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha(menu_normal_bt2_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha(menu_normal_bt3_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha(menu_hard_bt1_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha(menu_hard_bt2_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha(menu_hard_bt3_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
 		
 		LeanTween.alpha(menu_easy_lb_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
 		LeanTween.alpha(menu_normal_lb_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
