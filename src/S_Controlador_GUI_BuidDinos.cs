@@ -560,7 +560,7 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour
 			GUI.color = new Color (1, 1, 1, 0.5f);
 			GUI.DrawTexture (new Rect (-160, -100f, 1600f, 1035), black);
 
-			GUI.color = new Color (1, 1, 1, 1);
+			GUI.color = Color.white;
 			// animRot only advances while Animate_Victory runs, so the shadow keeps still if that
 			// coroutine is not started.
 			GUIUtility.RotateAroundPivot (animRot, new Vector2 (Screen.width / 2, Screen.height / 2));

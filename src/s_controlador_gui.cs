@@ -724,7 +724,7 @@ public class s_controlador_gui : MonoBehaviour
 		GUI.DrawTexture(new Rect(-15, -70, img_logo.width/2, img_logo.height/2), img_logo);
 		
 		//start rotating	
-		GUIUtility.RotateAroundPivot(30f, new Vector2(0, 0));
+		GUIUtility.RotateAroundPivot(30f, Vector2.zero);
 
 		GUI.DrawTexture (new Rect(90, 50, kimboy.width/1.25f, kimboy.height/1.25f), kimboy);		
 

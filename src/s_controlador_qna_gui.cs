@@ -849,7 +849,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
         buttonFlag = false;
         GUI.color = new UnityEngine.Color(1f, 1f, 1f, 0.85f);
         GUI.DrawTexture(new Rect(-160, -100, 1600, 1035), black);
-        GUI.color = new UnityEngine.Color(1f, 1f, 1f, 1f);
+        GUI.color = Color.white;
         GUI.DrawTexture(new Rect(133, 114, 1024, 512), img_pop_back);
         GUI.DrawTexture(new Rect(220, 162, 256, 128), bt_login.normal.background);
         GUI.Label(new Rect(342, 300, 300, 100), "Nome:", lb_pop_text);
@@ -880,7 +880,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
 		buttonFlag = false;
 		GUI.color = new Color(1f, 1f, 1f, 0.85f);
 		GUI.DrawTexture(new Rect(-160, -50, 1600, 900), black);
-		GUI.color = new Color(1f, 1f, 1f, 1f);
+		GUI.color = Color.white;
 		GUI.DrawTexture(new Rect(133, 114, 1024, 512), img_pop_back);
 		GUI.Label(new Rect(248, 292, 500, 200), "A carregar. Por favor aguarde...", lb_pop_text);
 
@@ -897,7 +897,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
 		buttonFlag = false;
 		GUI.color = new Color(1f, 1f, 1f, 0.85f);
 		GUI.DrawTexture(new Rect(-160, -50, 1600, 900), black);
-		GUI.color = new Color(1f, 1f, 1f, 1f);
+		GUI.color = Color.white;
 		GUI.DrawTexture(new Rect(133, 114, 1024, 512), img_pop_back);
 		GUI.DrawTexture(new Rect(246, 162, 128, 128), bt_score.normal.background);
 		GUI.Label(new Rect(487, 162, 300, 60), "Nome", lb_pop_text);
@@ -926,7 +926,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
         buttonFlag = false;
         GUI.color = new UnityEngine.Color(1f, 1f, 1f, 0.85f);
         GUI.DrawTexture(new Rect(-160, -50, 1600, 900), black);
-        GUI.color = new UnityEngine.Color(1f, 1f, 1f, 1f);
+        GUI.color = Color.white;
         GUI.DrawTexture(new Rect(133, 114, 1024, 512), img_pop_back);
         GUI.Label(new Rect(248, 292, 500, 200), "Não fez login.\r\nA sua pontuação não será registada.", lb_pop_text);
 
@@ -951,7 +951,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
         buttonFlag = false;
         GUI.color = new UnityEngine.Color(1f, 1f, 1f, 0.85f);
         GUI.DrawTexture(new Rect(-160, -50, 1600, 900), black);
-        GUI.color = new UnityEngine.Color(1f, 1f, 1f, 1f);
+        GUI.color = Color.white;
         GUI.DrawTexture(new Rect(133, 114, 1024, 512), img_pop_back);
         GUI.DrawTexture(new Rect(246, 162, 128, 128), bt_score.normal.background);
         GUI.Label(new Rect(487, 162, 300, 60), "Nome", lb_pop_text);
@@ -1137,9 +1137,9 @@ public class s_controlador_qna_gui : MonoBehaviour {
             LeanTween.move(backRect, new Vector2(backRect.rect.x + backRect.rect.width * 0.125f, backRect.rect.y + backRect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeInBack).setOnComplete(OnComplete_SwitchState, new object[] { Estado_de_Jogo_QnA.Difficulty, null });
         }
 
-        // Any level above the first enum value moves the first column 255 units left to make room
+        // Any level above C moves the first column 255 units left to make room
         // for a second column at x 643.
-        if (manager.nivel.dificuldade > 0)
+        if (manager.nivel.dificuldade > Nivel_QnA.C)
         {
             x_offset = -255;
         }
@@ -1205,7 +1205,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
 
         // The fourth, fifth and sixth buttons also need a high enough level; a question with more
         // answers than its level allows shows only the allowed ones.
-        if (manager.nivel.dificuldade > 0 && GUI.Button(new Rect(643, 445 + y_offset, bt_game_answer.normal.background.width / 1.25f, bt_game_answer.normal.background.height + bt_game_answer.normal.background.height * 0.25f), manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[3], bt_game_answer))
+        if (manager.nivel.dificuldade > Nivel_QnA.C && GUI.Button(new Rect(643, 445 + y_offset, bt_game_answer.normal.background.width / 1.25f, bt_game_answer.normal.background.height + bt_game_answer.normal.background.height * 0.25f), manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[3], bt_game_answer))
         {
             {
                 manager.Escolheu_Resposta(manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[3]);
