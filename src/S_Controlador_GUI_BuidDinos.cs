@@ -367,19 +367,19 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour
 			GUI.DrawTexture (menu_logo_Rect.rect, logo);
 			GUI.DrawTexture (menu_valtabex_logo_Rect.rect, splash_valtabex_logo);
 
-			string tempString = string.Empty;
+			string puzzle_title = string.Empty;
 
 			if (PlayerPrefs.GetInt ("languageChanged") == 1) {
-				tempString = "Estrada Desordenada";
+				puzzle_title = "Estrada Desordenada";
 			}
 			else if (PlayerPrefs.GetInt ("languageChanged") == 2) {
-				tempString = "Calle Desordenada";
+				puzzle_title = "Calle Desordenada";
 			}
 			else {
-				tempString = "Rambling road";
+				puzzle_title = "Rambling road";
 			}
 
-			if (GUI.Button (menu_bt1_Rect.rect, tempString, bt_puzzle1)) {
+			if (GUI.Button (menu_bt1_Rect.rect, puzzle_title, bt_puzzle1)) {
 				// buttonFlag makes only the first puzzle press count until Reset_Menu_Buttons.
 				// Without it, a second press during the tween would overwrite selected_puzzle.
 				if (!buttonFlag) {
@@ -391,148 +391,148 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour
 					// tween completes.
 					LeanTween.move (menu_bt1_Rect, new Vector2 (menu_bt1_Rect.rect.x + menu_bt1_Rect.rect.width * 0.125f, menu_bt1_Rect.rect.y + menu_bt1_Rect.rect.height * 0.125f), 0.25f).setEase (LeanTweenType.easeOutElastic).setOnComplete (Load_Game_Level, 0);
 					selected_puzzle = 0;
-					puzzle_name = tempString;
+					puzzle_name = puzzle_title;
 					selectedIcon = icon1;
 				}
 			}
 
 			if (PlayerPrefs.GetInt ("languageChanged") == 1) {
-				tempString = "Alfândega";
+				puzzle_title = "Alfândega";
 			}
 			else if (PlayerPrefs.GetInt ("languageChanged") == 2) {
-				tempString = "Aduana";
+				puzzle_title = "Aduana";
 			}
 			else {
-				tempString = "Customs";
+				puzzle_title = "Customs";
 			}
-			if (GUI.Button (menu_bt2_Rect.rect, tempString, bt_puzzle2)) {
+			if (GUI.Button (menu_bt2_Rect.rect, puzzle_title, bt_puzzle2)) {
 				if (!buttonFlag) {
 					manager.Play_Bt_Menu ();
 					selected_puzzle = 1;
 					selectedIcon = icon2;
 					buttonFlag = true;
-					puzzle_name = tempString;
+					puzzle_name = puzzle_title;
 					LeanTween.scale (menu_bt2_Rect, new Vector2 (menu_bt2_Rect.width, menu_bt2_Rect.height) * 0.75f, 0.25f).setEase (LeanTweenType.easeOutElastic);
 					LeanTween.move (menu_bt2_Rect, new Vector2 (menu_bt2_Rect.rect.x + menu_bt2_Rect.rect.width * 0.125f, menu_bt2_Rect.rect.y + menu_bt2_Rect.rect.height * 0.125f), 0.25f).setEase (LeanTweenType.easeOutElastic).setOnComplete (Load_Game_Level, 1);
 				}
 			}
 			if (PlayerPrefs.GetInt ("languageChanged") == 1) {
-				tempString = "Lars";
+				puzzle_title = "Lars";
 			}
 			else if (PlayerPrefs.GetInt ("languageChanged") == 2) {
-				tempString = "Granja";
+				puzzle_title = "Granja";
 			}
 			else {
-				tempString = "Farm";
+				puzzle_title = "Farm";
 			}
-			if (GUI.Button (menu_bt3_Rect.rect, tempString, bt_puzzle3)) {
+			if (GUI.Button (menu_bt3_Rect.rect, puzzle_title, bt_puzzle3)) {
 				if (!buttonFlag) {
 					manager.Play_Bt_Menu ();
 					selected_puzzle = 2;
 					selectedIcon = icon3;
 					buttonFlag = true;
-					puzzle_name = tempString;
+					puzzle_name = puzzle_title;
 					LeanTween.scale (menu_bt3_Rect, new Vector2 (menu_bt3_Rect.width, menu_bt3_Rect.height) * 0.75f, 0.25f).setEase (LeanTweenType.easeOutElastic);
 					LeanTween.move (menu_bt3_Rect, new Vector2 (menu_bt3_Rect.rect.x + menu_bt3_Rect.rect.width * 0.125f, menu_bt3_Rect.rect.y + menu_bt3_Rect.rect.height * 0.125f), 0.25f).setEase (LeanTweenType.easeOutElastic).setOnComplete (Load_Game_Level, 2);
 				}
 			}
 			if(PlayerPrefs.GetInt("languageChanged") == 1) {
-			tempString = "Rancho";
+			puzzle_title = "Rancho";
 			}
 			else if(PlayerPrefs.GetInt("languageChanged") == 2) {
-			tempString = "Rancho";
+			puzzle_title = "Rancho";
 			}
 			else {
-			tempString = "Ranch";
+			puzzle_title = "Ranch";
 			}
-			if (GUI.Button (menu_bt4_Rect.rect, tempString, bt_puzzle4)) {
+			if (GUI.Button (menu_bt4_Rect.rect, puzzle_title, bt_puzzle4)) {
 				if (!buttonFlag) {
 					manager.Play_Bt_Menu ();
 					selected_puzzle = 3;
 					selectedIcon = icon4;
 					buttonFlag = true;
-					puzzle_name = tempString;
+					puzzle_name = puzzle_title;
 					LeanTween.scale (menu_bt4_Rect, new Vector2 (menu_bt4_Rect.width, menu_bt4_Rect.height) * 0.75f, 0.25f).setEase (LeanTweenType.easeOutElastic);
 					LeanTween.move (menu_bt4_Rect, new Vector2 (menu_bt4_Rect.rect.x + menu_bt4_Rect.rect.width * 0.125f, menu_bt4_Rect.rect.y + menu_bt4_Rect.rect.height * 0.125f), 0.25f).setEase (LeanTweenType.easeOutElastic).setOnComplete (Load_Game_Level, 3);
 				}
 			}
 		
 		if (PlayerPrefs.GetInt ("languageChanged") == 1) {
-			tempString = "Preso";
+			puzzle_title = "Preso";
 		}
 		else if (PlayerPrefs.GetInt ("languageChanged") == 2) {
-			tempString = "Preso";
+			puzzle_title = "Preso";
 		}
 		else {
-			tempString = "Caught";
+			puzzle_title = "Caught";
 		}
-			if (GUI.Button (menu_bt5_Rect.rect, tempString, bt_puzzle5)) {
+			if (GUI.Button (menu_bt5_Rect.rect, puzzle_title, bt_puzzle5)) {
 				if (!buttonFlag) {
 					manager.Play_Bt_Menu ();
 					selected_puzzle = 4;
 					selectedIcon = icon5;
 					buttonFlag = true;
-					puzzle_name = tempString;
+					puzzle_name = puzzle_title;
 					LeanTween.scale (menu_bt5_Rect, new Vector2 (menu_bt5_Rect.width, menu_bt5_Rect.height) * 0.75f, 0.25f).setEase (LeanTweenType.easeOutElastic);
 					LeanTween.move (menu_bt5_Rect, new Vector2 (menu_bt5_Rect.rect.x + menu_bt5_Rect.rect.width * 0.125f, menu_bt5_Rect.rect.y + menu_bt5_Rect.rect.height * 0.125f), 0.25f).setEase (LeanTweenType.easeOutElastic).setOnComplete (Load_Game_Level, 4);
 				}
 			}
 		if (PlayerPrefs.GetInt ("languageChanged") == 1) {
-			tempString = "Praça";
+			puzzle_title = "Praça";
 		}
 		else if (PlayerPrefs.GetInt ("languageChanged") == 2) {
-			tempString = "Plaza";
+			puzzle_title = "Plaza";
 		}
 		else {
-			tempString = "Square";
+			puzzle_title = "Square";
 		}
-			if (GUI.Button (menu_bt6_Rect.rect, tempString, bt_puzzle6)) {
+			if (GUI.Button (menu_bt6_Rect.rect, puzzle_title, bt_puzzle6)) {
 				if (!buttonFlag) {
 					manager.Play_Bt_Menu ();
 					selected_puzzle = 5;
 					selectedIcon = icon6;
 					buttonFlag = true;
-					puzzle_name = tempString;
+					puzzle_name = puzzle_title;
 					LeanTween.scale (menu_bt6_Rect, new Vector2 (menu_bt6_Rect.width, menu_bt6_Rect.height) * 0.75f, 0.25f).setEase (LeanTweenType.easeOutElastic);
 					LeanTween.move (menu_bt6_Rect, new Vector2 (menu_bt6_Rect.rect.x + menu_bt6_Rect.rect.width * 0.125f, menu_bt6_Rect.rect.y + menu_bt6_Rect.rect.height * 0.125f), 0.25f).setEase (LeanTweenType.easeOutElastic).setOnComplete (Load_Game_Level, 5);
 				}
 			}
 			if (PlayerPrefs.GetInt ("languageChanged") == 1) {
-				tempString = "Supernovas";
+				puzzle_title = "Supernovas";
 			}
 			else if (PlayerPrefs.GetInt ("languageChanged") == 2) {
-				tempString = "Supernovas";
+				puzzle_title = "Supernovas";
 			}
 			else {
-				tempString = "Supernovas";
+				puzzle_title = "Supernovas";
 			}
-			if (GUI.Button (menu_bt7_Rect.rect, tempString, bt_puzzle7)) {
+			if (GUI.Button (menu_bt7_Rect.rect, puzzle_title, bt_puzzle7)) {
 				if (!buttonFlag) {
 					manager.Play_Bt_Menu ();
 					selected_puzzle = 6;
 					selectedIcon = icon7;
 					buttonFlag = true;
-					puzzle_name = tempString;
+					puzzle_name = puzzle_title;
 					LeanTween.scale (menu_bt7_Rect, new Vector2 (menu_bt7_Rect.width, menu_bt7_Rect.height) * 0.75f, 0.25f).setEase (LeanTweenType.easeOutElastic);
 					LeanTween.move (menu_bt7_Rect, new Vector2 (menu_bt7_Rect.rect.x + menu_bt7_Rect.rect.width * 0.125f, menu_bt7_Rect.rect.y + menu_bt7_Rect.rect.height * 0.125f), 0.25f).setEase (LeanTweenType.easeOutElastic).setOnComplete (Load_Game_Level, 6);
 				}
 			}
 			if (PlayerPrefs.GetInt ("languageChanged") == 1) {
-				tempString = "Oficina";
+				puzzle_title = "Oficina";
 			}
 			else if (PlayerPrefs.GetInt ("languageChanged") == 2) {
-				tempString = "Fábrica";
+				puzzle_title = "Fábrica";
 			}
 			else {
-				tempString = "Factory";
+				puzzle_title = "Factory";
 			}
-			if (GUI.Button (menu_bt8_Rect.rect, tempString, bt_puzzle8)) {
+			if (GUI.Button (menu_bt8_Rect.rect, puzzle_title, bt_puzzle8)) {
 				if (!buttonFlag) {
 					manager.Play_Bt_Menu ();
 					selected_puzzle = 7;
 					selectedIcon = icon8;
 					buttonFlag = true;
-					puzzle_name = tempString;
+					puzzle_name = puzzle_title;
 					LeanTween.scale (menu_bt8_Rect, new Vector2 (menu_bt8_Rect.width, menu_bt8_Rect.height) * 0.75f, 0.25f).setEase (LeanTweenType.easeOutElastic);
 					LeanTween.move (menu_bt8_Rect, new Vector2 (menu_bt8_Rect.rect.x + menu_bt8_Rect.rect.width * 0.125f, menu_bt8_Rect.rect.y + menu_bt8_Rect.rect.height * 0.125f), 0.25f).setEase (LeanTweenType.easeOutElastic).setOnComplete (Load_Game_Level, 7);
 				}
@@ -691,8 +691,8 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour
 	void OnComplete_SwitchState (object param)
 	{
 		Reset_Menu_Buttons ();
-		object[] arr = (object[])param;
-		manager.Switch_State ((Estado_De_Jogo_BuildDinos)arr [0], arr [1]);
+		object[] state_and_param = (object[])param;
+		manager.Switch_State ((Estado_De_Jogo_BuildDinos)state_and_param [0], state_and_param [1]);
 
 		
 	}

@@ -313,8 +313,8 @@ public class s_controlador_gui : MonoBehaviour
 		Reset_Menu_Buttons();
 		// Expects an object[] where [0] is the target state and [1] is the payload passed through
 		// to SwitchState.
-		object[] temp = (object[])param;
-		StartCoroutine(manager.SwitchState((Estado_De_Jogo)temp[0], temp[1]));
+		object[] state_and_param = (object[])param;
+		StartCoroutine(manager.SwitchState((Estado_De_Jogo)state_and_param[0], state_and_param[1]));
 	}
 
 	private void OnComplete_LoadLevel(object param)

@@ -728,13 +728,13 @@ public class s_controlador_qna : MonoBehaviour {
 	
 	private bool Check_Resposta_Certa(string resposta) {
 
-		string[] links = resposta.Split(new char[]{'\n'});
+		string[] lines = resposta.Split(new char[]{'\n'});
 
 		// A two-line answer such as "A\nB" is rejoined as the literal "A\\nB" so it matches
 		// resposta_certa, which was stored before the escape was replaced. Answers with three or
 		// more lines are compared unchanged.
-		if (links.Length == 2) {
-			resposta = links[0] + "\\n"+links[1];
+		if (lines.Length == 2) {
+			resposta = lines[0] + "\\n"+lines[1];
 		}
 		print (" --- " + nivel.lista_perguntas[nivel.pergunta_activa].resposta_certa + " = " + resposta + " --- ");
 		print (" <<< " + nivel.lista_perguntas[nivel.pergunta_activa].respostas[1] + " >>>");

@@ -977,11 +977,11 @@ public class s_controlador_qna_gui : MonoBehaviour {
     /// </summary>
     void OnComplete_SwitchState(object param)
     {
-        object[] array = (object[])param;
+        object[] state_and_param = (object[])param;
         Reset_Menu_Buttons();
 
 
-        StartCoroutine(manager.SwitchState((Estado_de_Jogo_QnA)array[0], array[1]));
+        StartCoroutine(manager.SwitchState((Estado_de_Jogo_QnA)state_and_param[0], state_and_param[1]));
     }
 
     void OnComplete_LoadLevel(object param)
