@@ -615,7 +615,7 @@ public class s_controlador_qna : MonoBehaviour {
 
 		foreach(string line in lines) {
 			
-			string[] data = line.Split(new char[] {';'}, System.StringSplitOptions.RemoveEmptyEntries);;
+			string[] data = line.Split(new char[] {';'}, System.StringSplitOptions.RemoveEmptyEntries);
 			
 			if (line == string.Empty) continue;
 			

@@ -1150,19 +1150,12 @@ public class s_controlador_qna_gui : MonoBehaviour {
 
         if (GUI.Button(new Rect(379 + x_offset, 445, bt_game_answer.normal.background.width/1.25f, bt_game_answer.normal.background.height + bt_game_answer.normal.background.height * 0.25f), manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[0], bt_game_answer))
         {
-            {
-                manager.Escolheu_Resposta(manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[0]);
-
-                
-            }
+            manager.Escolheu_Resposta(manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[0]);
         }
 
         if (GUI.Button(new Rect(379 + x_offset, 556, bt_game_answer.normal.background.width/1.25f, bt_game_answer.normal.background.height + bt_game_answer.normal.background.height * 0.25f), manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[1], bt_game_answer))
         {
-            {
-                manager.Escolheu_Resposta(manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[1]);
-                
-            }
+            manager.Escolheu_Resposta(manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[1]);
         }
         // Buttons are drawn only for answers that exist; a question with two answers returns here
         // and skips the rest of the layout.
@@ -1185,10 +1178,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
 
         if (GUI.Button(new Rect(379 + x_offset, 668 + y_offset, bt_game_answer.normal.background.width / 1.25f, bt_game_answer.normal.background.height + bt_game_answer.normal.background.height * 0.25f), manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[2], bt_game_answer))
         {
-            {
-                manager.Escolheu_Resposta(manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[2]);
-                
-            }
+            manager.Escolheu_Resposta(manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[2]);
         }
 
         if (manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas.Count < 4)
@@ -1207,10 +1197,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
         // answers than its level allows shows only the allowed ones.
         if (manager.nivel.dificuldade > Nivel_QnA.C && GUI.Button(new Rect(643, 445 + y_offset, bt_game_answer.normal.background.width / 1.25f, bt_game_answer.normal.background.height + bt_game_answer.normal.background.height * 0.25f), manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[3], bt_game_answer))
         {
-            {
-                manager.Escolheu_Resposta(manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[3]);
-                
-            }
+            manager.Escolheu_Resposta(manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[3]);
         }
 
         if (manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas.Count < 5)
@@ -1220,10 +1207,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
 
         if (manager.nivel.dificuldade > Nivel_QnA.B && GUI.Button(new Rect(643, 556, bt_game_answer.normal.background.width / 1.25f, bt_game_answer.normal.background.height + bt_game_answer.normal.background.height * 0.25f), manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[4], bt_game_answer))
         {
-            {
-                manager.Escolheu_Resposta(manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[4]);
-                
-            }
+            manager.Escolheu_Resposta(manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[4]);
         }
 
         if (manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas.Count < 6)
@@ -1233,10 +1217,7 @@ public class s_controlador_qna_gui : MonoBehaviour {
 
         if (manager.nivel.dificuldade > Nivel_QnA.A && GUI.Button(new Rect(643, 668, bt_game_answer.normal.background.width / 1.25f, bt_game_answer.normal.background.height + bt_game_answer.normal.background.height * 0.25f), manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[5], bt_game_answer))
         {
-            {
-                manager.Escolheu_Resposta(manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[5]);
-                
-            }
+            manager.Escolheu_Resposta(manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[5]);
         }
     }
     //-----------------
